@@ -54,10 +54,10 @@ namespace Wall_Jumper
 
         public void Update(GameTime gameTime)
         {
-            // Bounds are rebuilt every frame from the current position.
+            // Bounds are rebuilt every frame from the current position, centred on the sprite.
             position += velocity * gameTime.ElapsedGameTime.Milliseconds;
             rotation += MathHelper.ToRadians(rotationSpeed);
-            bounds = new FloatRectangle(position.X, position.Y, texture.Width, texture.Height);
+            bounds = new FloatRectangle(position.X + texture.Width / 2, position.Y + texture.Height / 2, texture.Width, texture.Height);
         }
 
         public void Draw(SpriteBatch spriteBatch)
