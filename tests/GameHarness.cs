@@ -79,6 +79,11 @@ namespace GameTests
                 }
             }
 
+            if (Directory.Exists(dataHome))
+            {
+                Directory.Delete(dataHome, true);
+            }
+
             return 0;
         }
 
@@ -167,6 +172,17 @@ namespace GameTests
         }
 
         /// <summary>
+        /// Taps Play on the main menu and waits until the gameplay screen is on.
+        /// </summary>
+        public IEnumerable<int> Play()
+        {
+            yield return 20;
+            Tap(400, 210);
+            yield return 50;
+            Assert.IsType<GameplayScreen>(Top);
+        }
+
+        /// <summary>
         /// A finger down at (x, y), lifted three frames later.
         /// </summary>
         public void Tap(int x, int y)
@@ -194,7 +210,7 @@ namespace GameTests
 
         public void RegainFocus()
         {
-            Xdotool("search --onlyvisible --pid " + Environment.ProcessId + " windowfocus");
+            Xdotool("windowfocus " + Xdotool("search --onlyvisible --pid " + Environment.ProcessId));
         }
 
         public static string Xdotool(string arguments)
@@ -218,11 +234,22 @@ namespace GameTests
             target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
         }
 
-        public static bool StorageHas(string file)
+        /// <summary>
+        /// A file of the game's isolated storage, or null when there is none.
+        /// </summary>
+        public static string StorageText(string file)
         {
             using (IsolatedStorageFile storage = IsolatedStorageFile.GetUserStoreForApplication())
             {
-                return storage.FileExists(file);
+                if (!storage.FileExists(file))
+                {
+                    return null;
+                }
+
+                using (StreamReader reader = new StreamReader(storage.OpenFile(file, FileMode.Open)))
+                {
+                    return reader.ReadToEnd();
+                }
             }
         }
 

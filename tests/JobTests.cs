@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GameStateManagement;
-using Microsoft.Phone.Shell;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Wall_Jumper;
 using Xunit;
 using static GameTests.GameHarness;
@@ -16,17 +14,6 @@ namespace GameTests
     /// </summary>
     public class JobTests
     {
-        /// <summary>
-        /// Taps Play on the main menu and waits until the gameplay screen is on.
-        /// </summary>
-        static IEnumerable<int> Play(GameHarness h)
-        {
-            yield return 20;
-            h.Tap(400, 210);
-            yield return 50;
-            Assert.IsType<GameplayScreen>(h.Top);
-        }
-
         [Fact]
         public void StartShowsTheMainMenuOverTheBackground()
         {
@@ -72,7 +59,7 @@ namespace GameTests
                 h.Press("BackSpace");
                 yield return 40;
                 Assert.IsType<PhoneMainMenuScreen>(h.Top);
-                foreach (int frames in Play(h))
+                foreach (int frames in h.Play())
                 {
                     yield return frames;
                 }
@@ -110,7 +97,7 @@ namespace GameTests
 
             IEnumerable<int> Script(GameHarness h)
             {
-                foreach (int frames in Play(h))
+                foreach (int frames in h.Play())
                 {
                     yield return frames;
                 }
@@ -138,7 +125,7 @@ namespace GameTests
 
             IEnumerable<int> Script(GameHarness h)
             {
-                foreach (int frames in Play(h))
+                foreach (int frames in h.Play())
                 {
                     yield return frames;
                 }
@@ -179,7 +166,7 @@ namespace GameTests
 
             IEnumerable<int> Script(GameHarness h)
             {
-                foreach (int frames in Play(h))
+                foreach (int frames in h.Play())
                 {
                     yield return frames;
                 }
@@ -211,7 +198,7 @@ namespace GameTests
 
             IEnumerable<int> FirstRun(GameHarness h)
             {
-                foreach (int frames in Play(h))
+                foreach (int frames in h.Play())
                 {
                     yield return frames;
                 }
