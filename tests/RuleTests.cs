@@ -35,8 +35,10 @@ namespace GameTests
                 List<Item> items = Field<List<Item>>(play, "itemList");
                 Vector2 player = Field<Vector2>(play, "playerPosition");
 
-                // Dropped onto the player on the left wall, where no falling item reaches.
-                Item banana = new Item(Field<Texture2D>(play, "bananaTex"), new Random(), 0, 1, Item.ItemType.BANANA, 5) { position = player };
+                // Dropped onto the player on the left wall, where no falling item reaches; the
+                // banana's sprite overlaps the player's left edge by 10 px.
+                Texture2D bananaTex = Field<Texture2D>(play, "bananaTex");
+                Item banana = new Item(bananaTex, new Random(), 0, 1, Item.ItemType.BANANA, 5) { position = player - new Vector2(bananaTex.Width - 10, 0) };
                 items.Add(banana);
                 yield return 1;
                 Assert.Equal(5, Field<int>(play, "playerScore"));
