@@ -833,7 +833,7 @@ namespace Wall_Jumper
             spriteBatch.Draw(rightWallTexture, rightWallPosition, Color.White);
 
             // Draw the UI elements
-            spriteBatch.DrawString(gameFont, playerScore.ToString(), new Vector2(400-(playerScore.ToString().Length*gameFont.Spacing/2), 10), Color.White);
+            spriteBatch.DrawString(gameFont, playerScore.ToString(), new Vector2(400 - gameFont.MeasureString(playerScore.ToString()).X / 2, 10), Color.White);
 
             // One icon per remaining life, with a 10 px margin and a 10 px gap between icons.
             for (int i = 0; i < lives; i++)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GameStateManagement;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -49,6 +50,16 @@ namespace GameTests
                 yield return 1;
                 Assert.Equal(-5, Field<int>(play, "playerScore"));
                 Assert.Equal(2, Field<int>(play, "lives"));
+
+                // The score "-5" is the only white on the screen, if faded: its middle is the screen's.
+                RenderTarget2D shot = new RenderTarget2D(h.Game.GraphicsDevice, 800, 480);
+                h.Game.GraphicsDevice.SetRenderTarget(shot);
+                play.Draw(new GameTime());
+                h.Game.GraphicsDevice.SetRenderTarget(null);
+                Color[] pixels = new Color[800 * 480];
+                shot.GetData(pixels);
+                int[] whiteColumns = Enumerable.Range(0, pixels.Length).Where(i => pixels[i].R > 100 && pixels[i].R == pixels[i].G && pixels[i].G == pixels[i].B).Select(i => i % 800).ToArray();
+                Assert.InRange((whiteColumns.Min() + whiteColumns.Max()) / 2, 397, 403);
 
                 SetField(play, "playerPosition", new Vector2(player.X, -10));
                 yield return 6;
