@@ -426,8 +426,8 @@ namespace Wall_Jumper
                         onLeftWall = false;
                         jumpRight = true;
 
-                        // Switches to the jump frame (X offset 0), facing unflipped.
-                        characterX = 0;
+                        // Switches to the jump frame, facing unflipped.
+                        characterX = playerJumpSprite;
                         invertChar = 1;
 
                         if (PhoneMenuScreen.soundOn)
@@ -461,7 +461,7 @@ namespace Wall_Jumper
                         onRightWall = false;
                         jumpLeft = true;
 
-                        characterX = 0;
+                        characterX = playerJumpSprite;
                         invertChar = 1;
 
                         if (PhoneMenuScreen.soundOn)
