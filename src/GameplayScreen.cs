@@ -285,7 +285,7 @@ namespace Wall_Jumper
                             bool newRecord = false;
 
                             // Compare to scores
-                            string[] scoreStrArr = new string[5];
+                            string[] scoreStrArr;
                             char[] delimiter = {','};
 
                             // ex: 123,112,20,10,0
