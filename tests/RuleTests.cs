@@ -51,7 +51,9 @@ namespace GameTests
                 Assert.Equal(-5, Field<int>(play, "playerScore"));
                 Assert.Equal(2, Field<int>(play, "lives"));
 
-                // The score "-5" is the only white on the screen, if faded: its middle is the screen's.
+                // Without the falling items (grey trash among them), the score "-5" is the only
+                // grey or white on the screen, if faded: its middle is the screen's.
+                items.Clear();
                 RenderTarget2D shot = new RenderTarget2D(h.Game.GraphicsDevice, 800, 480);
                 h.Game.GraphicsDevice.SetRenderTarget(shot);
                 play.Draw(new GameTime());
